@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class rotateLoading : MonoBehaviour {
+
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+        transform.Rotate(0, 0, -100 * Time.deltaTime);
+		
+	}
+}
