@@ -36,6 +36,7 @@ public class TimerManager : MonoBehaviour
         if (GameManager.Instance.currentState == GameManager.GameState.GamePlay)
         {
             AdTimer++;
+            currentLevelPlayTime++;
         }
     }
 
