@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -15,6 +16,7 @@ public static class Program
 
     public static void Main()
     {
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         PlayerPrefs.UseFile(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".arrow-circle", "prefs.json"));
         Scene.Build();
         Engine.Load();
@@ -59,7 +61,8 @@ public static class Program
         var active = Engine.Active.ToList();
         Console.WriteLine("---- open: " + string.Join(", ", active.Where(g => Scene.Panels.Contains(g.name)).Select(g => g.name)));
         var buttons = active.Select(g => g.GetComponent<Button>()).Where(b => b != null)
-            .Select(b => b.name + (b.image.sprite != null ? " [" + b.image.sprite.name + "]" : "") + (b.enabled ? "" : " [off]"));
+            .Select(b => b.name + (b.image.sprite != null ? " [" + b.image.sprite.name + "]" : "") + (b.enabled ? "" : " [off]")
+                + (b.transform.localPosition.x != 0 || b.transform.localPosition.y != 0 ? $" ({b.transform.position.x:0.0}, {b.transform.position.y:0.0})" : ""));
         Console.WriteLine("buttons: " + string.Join(", ", buttons));
         foreach (GameObject g in active)
         {

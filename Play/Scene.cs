@@ -15,7 +15,7 @@ using UnityEngine.UI;
 public static class Scene
 {
     /// <summary>The objects that the screen lists as open when active.</summary>
-    public static readonly string[] Panels = { "Home", "Level-Panel", "Success", "Fail", "InfoPanel", "RatePanel", "QuitPanel", "RemoveAdsPopup", "SkipLevelPopUp", "ContinueCanvas", "Promo" };
+    public static readonly string[] Panels = { "Home", "Level-Panel", "Success", "Fail", "InfoPanel", "RatePanel", "QuitPanel", "RemoveAdsPopup", "SkipLevelPopUp", "ContinueCanvas", "Promo", "IapLoading" };
 
     static GameObject Make(string name, Transform parent, params Type[] types)
     {

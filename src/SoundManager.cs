@@ -16,6 +16,11 @@ public class SoundManager : MonoBehaviour {
         Instance = this;
     }
 
+    void Start() {
+        // "SoundActive" 1 means muted; applied at launch, not only once the sound button shows.
+        if (PlayerPrefs.GetInt("SoundActive") == 1) muteSound();
+    }
+
     void OnEnable() {
         EventManager.EventOnPlay += StartInGameMusic;
     }

@@ -34,7 +34,14 @@ namespace UnityEngine.Purchasing
             receipt = receipt
         };
 
+        /// <summary>The store answers half a second later: unpaid.</summary>
         public void Purchase()
+        {
+            Debug.Log("[Store] purchase " + productId + ": asking the store");
+            Invoke("Decline", 0.5f);
+        }
+
+        void Decline()
         {
             Debug.Log("[Store] purchase " + productId + ": failed (unpaid)");
             onPurchaseFailed?.Invoke(NewProduct(null), PurchaseFailureReason.PaymentDeclined);
