@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -12,11 +13,13 @@ public abstract class GameTest : IDisposable
 
     public void Dispose() => Engine.Unload();
 
-    /// <summary>A fresh start of the program: the game's statics as a new process has them, prefs from file when one is named.</summary>
-    protected static void Launch(string prefsFile = null)
+    /// <summary>A fresh start of the program: the game's statics as a new process has them; prefs from the file
+    /// when one is named; setup runs before the scene loads (saved prefs, the ad network's test switches).</summary>
+    protected static void Launch(string prefsFile = null, Action setup = null)
     {
         Engine.Unload();
         PlayerPrefs.UseFile(prefsFile);
+        setup?.Invoke();
         LevelManager.currentLevelIndex = 0;
         ButtonGenerationScript.once = false;
         DotRotator.playStart = false;
@@ -37,10 +40,15 @@ public abstract class GameTest : IDisposable
     protected static bool Printed(string text) => Engine.Printed.Any(l => l.Contains(text));
     protected static int Count(string text) => Engine.Printed.Count(l => l.Contains(text));
     protected static bool Active(string name) => Engine.Active.Any(g => g.name == name);
+    protected static string Text(string name) => Engine.Active.First(g => g.name == name).GetComponent<Text>().text;
+    protected static string ArrowsLeft => DotRotator.Instance.arrowsLeft.text;
+    protected static string LevelText => Engine.Find("LevelText").GetComponent<TextMesh>().text;
+    protected static string Sprite(string button) => Engine.Find(button).GetComponent<Image>().sprite.name;
+    protected static bool Playing => GameManager.Instance.currentState == GameManager.GameState.GamePlay;
 
     protected static void OpenGrid()
     {
-        Click("PromoClose");
+        if (Active("Promo")) Click("PromoClose");
         Click("Play");
         Wait(1);
     }
@@ -49,25 +57,25 @@ public abstract class GameTest : IDisposable
     {
         OpenGrid();
         Click("Level- " + level);
-        Wait(1);
+        Wait(0.5f);
     }
 
+    /// <summary>A tap, and the time the start gives it: the arrow flies and sticks.</summary>
     protected static void Shoot()
     {
         Engine.Touch();
         Wait(0.12f);
     }
 
-    /// <summary>Angles of the arrows on the circle, in degrees from the circle's centre.</summary>
     static float[] Angles() => DotRotator.Instance.listRotatingDot.Select(a =>
     {
         Vector3 d = a.transform.position - DotRotator.Instance.transform.position;
         return (float)(Math.Atan2(d.y, d.x) * 180 / Math.PI);
     }).ToArray();
 
-    static float Gap(float a, float b) => Math.Abs((((a - b) % 360) + 540) % 360 - 180);
+    static float Turn(float from, float to) => (((to - from) % 360) + 540) % 360 - 180;
 
-    /// <summary>A well-timed tap: waits until no arrow will be near the bottom when the shot lands, then shoots.</summary>
+    /// <summary>A well-timed tap: waits until no arrow can be near the bottom when the shot lands, whichever way the circle turns.</summary>
     protected static void ShootSafely()
     {
         for (int frame = 0; frame < 600; frame++)
@@ -75,16 +83,22 @@ public abstract class GameTest : IDisposable
             float[] before = Angles();
             Engine.Frame();
             float[] now = Angles();
-            if (now.Select((a, i) => (a, 9 * ((((a - before[i]) % 360) + 540) % 360 - 180))).All(p => Gap(p.a + p.Item2, -90) > 13 && Gap(p.a - p.Item2, -90) > 13)) break;
+            if (now.Select((a, i) => 9 * Turn(before[i], a)).Zip(now).All(p => Math.Abs(Turn(p.Second + p.First, -90)) > 13 && Math.Abs(Turn(p.Second - p.First, -90)) > 13)) break;
         }
-        System.Console.Error.WriteLine("shoot at " + string.Join(" ", Angles().Select(a => a.ToString("0"))));
-        Engine.Touch();
-        for (int i = 0; i < 15; i++) { Engine.Frame(); System.Console.Error.WriteLine("  f " + DotStack.Instance.listDotStack.Count + " : " + string.Join(" ", Angles().Select(a => a.ToString("0.0"))) + " " + GameManager.Instance.currentState); }
+        Shoot();
     }
 
     protected static void ClearLevel()
     {
-        while (DotStack.Instance.listDotStack.Count > 0 && GameManager.Instance.currentState == GameManager.GameState.GamePlay) ShootSafely();
+        while (DotStack.Instance.listDotStack.Count > 0 && Playing) ShootSafely();
+        Wait(1.5f);
+    }
+
+    /// <summary>Loses the current level: one good shot, then a tap too soon after it.</summary>
+    protected static void LoseLevel()
+    {
+        ShootSafely();
+        Shoot();
         Wait(1.5f);
     }
 }

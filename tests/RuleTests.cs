@@ -1,0 +1,215 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+
+/// <summary>The rules, branches and error paths that the jobs rest on.</summary>
+public class RuleTests : GameTest
+{
+    static void LoseSecondRound(Action before)
+    {
+        StartLevel(1);
+        LoseLevel();
+        Click("Replay");
+        Wait(1);
+        before();
+        Engine.Printed.Clear();
+        LoseLevel();
+    }
+
+    [Theory]
+    [InlineData(4, 0, false, true)]
+    [InlineData(3, 0, false, false)]
+    [InlineData(0, 25, false, true)]
+    [InlineData(4, 25, true, false)]
+    public void InterstitialAtRoundEndEveryFifthOrAfterMaxDelayUnlessNoAdsSaved(int rounds, int adTimer, bool noAds, bool shown)
+    {
+        LoseSecondRound(() =>
+        {
+            PlayerPrefs.SetInt("Success", rounds);
+            TimerManager.Instance.AdTimer = adTimer;
+            if (noAds) PlayerPrefs.SetInt("NoAdsPurchased", 1);
+        });
+        Assert.True(Active("Fail"));
+        Assert.Equal(shown, Printed("[MoPub] interstitial shown"));
+        Assert.Equal(shown, Printed("ads:game_end:displayed"));
+        Assert.Equal(shown ? 0 : rounds + 1, PlayerPrefs.GetInt("Success"));
+    }
+
+    [Fact]
+    public void FirstRoundOfASessionRequestsAnInterstitialThatNoFillReportsNotDisplayed()
+    {
+        StartLevel(1);
+        MoPubAndroid.NoFill = true;
+        AdController.Instance.GetType().GetField("_isInterstitialAvailable", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .SetValue(AdController.Instance, false);
+        LoseLevel();
+        Assert.True(Printed("ads:game_end:not_displayed"));
+        Assert.False(Printed("interstitial shown"));
+        Assert.True(Active("Fail"));
+    }
+
+    [Fact]
+    public void ContinueIsOfferedOnceALevel()
+    {
+        StartLevel(1);
+        for (int i = 0; i < 3; i++) ShootSafely();
+        Shoot();
+        Wait(1);
+        Click("Watch");
+        Engine.Printed.Clear();
+        LoseLevel();
+        Assert.True(Printed("Arrow_Collide"));
+        Assert.False(Printed("omc:displayed"));
+        Assert.True(Active("Fail"));
+    }
+
+    [Fact]
+    public void WithoutRewardedVideoNoContinueIsOfferedAndTheRoundFails()
+    {
+        Launch(setup: () => MoPubAndroid.NoFill = true);
+        StartLevel(1);
+        for (int i = 0; i < 3; i++) ShootSafely();
+        Shoot();
+        Wait(1.5f);
+        Assert.True(Printed("ads:omc:not_displayed"));
+        Assert.False(Active("ContinueCanvas"));
+        Assert.True(Active("Fail"));
+    }
+
+    [Fact]
+    public void RewardedVideoThatFailsToPlayEndsTheRound()
+    {
+        StartLevel(1);
+        for (int i = 0; i < 3; i++) ShootSafely();
+        Shoot();
+        Wait(1);
+        MoPubAndroid.RewardedFailsToPlay = true;
+        Click("Watch");
+        Wait(1);
+        Assert.True(Printed("failed to play"));
+        Assert.True(Active("Fail"));
+        Assert.False(Playing);
+    }
+
+    [Fact]
+    public void FailedLoadsRetryAtMostFiveTimes()
+    {
+        Launch(setup: () => MoPubAndroid.NoFill = true);
+        Wait(10);
+        Assert.Equal(6, Count("[MoPub] interstitial request"));
+        Assert.Equal(6, Count("[MoPub] rewarded request"));
+    }
+
+    [Fact]
+    public void BannerIsAskedOnlyAfterConsentAndNeverForPremium()
+    {
+        Launch(setup: () => PlayerPrefs.SetInt("NoAdsPurchased", 1));
+        Wait(3);
+        Assert.True(Printed("GDPR consent granted"));
+        Assert.False(Printed("banner request") || Printed("interstitial request"));
+        Assert.False(Active("NoAds"));
+    }
+
+    [Fact]
+    public void RefusedConsentRevokesAdConsentAndEndsTheAnalyticsSession()
+    {
+        Launch(setup: () => PlayerPrefs.SetInt("isGDPRApplicable", 1));
+        Assert.True(Printed("GDPR consent refused"));
+        Assert.True(Printed("[MoPub] consent revoked") && Printed("[GameAnalytics] end session") && Printed("[Tenjin] opt out"));
+        Assert.False(Printed("[GameAnalytics] initialize") || Printed("[Fabric] initialize"));
+    }
+
+    [Fact]
+    public void FirstRunSeedsLevelOneEncoded()
+    {
+        Assert.Equal(EncryptionHandler64.Encrypt("1"), PlayerPrefs.GetString("LEVELS-CROSSED-NEW"));
+        Assert.NotEqual("1", PlayerPrefs.GetString("LEVELS-CROSSED-NEW"));
+        Assert.Equal(1, LevelLockManager.instance.getNumberOfLevelsCrossed());
+    }
+
+    [Theory]
+    [InlineData(5, 5)]
+    [InlineData(200, 1)]
+    public void OldPlainProgressMovesIntoTheEncodedKeyOnce(int saved, long crossed)
+    {
+        Launch(setup: () => PlayerPrefs.SetInt("LEVELS-CROSSED", saved));
+        Assert.Equal(crossed, LevelLockManager.instance.getNumberOfLevelsCrossed());
+        Assert.False(PlayerPrefs.HasKey("LEVELS-CROSSED"));
+    }
+
+    [Fact]
+    public void ProgressPast111WrapsToOne()
+    {
+        LevelLockManager.instance.setNumberOfLevelsCrossed(111);
+        Assert.Equal(111, LevelLockManager.instance.getNumberOfLevelsCrossed());
+        LevelLockManager.instance.setNumberOfLevelsCrossed(112);
+        Assert.Equal(1, LevelLockManager.instance.getNumberOfLevelsCrossed());
+    }
+
+    [Fact]
+    public void NextOnTheLastLevelStaysOnIt()
+    {
+        PlayerPrefs.SetInt("Rated", 1);
+        LevelLockManager.instance.setNumberOfLevelsCrossed(10);
+        StartLevel(10);
+        ClearLevel();
+        Click("Next");
+        Wait(1);
+        Assert.Equal(10, LevelManager.currentLevelIndex);
+        Assert.Equal("LEVEL 10", LevelText);
+    }
+
+    [Fact]
+    public void LevelWithNoDataThrowsInGameManager()
+    {
+        LevelManager.currentLevelIndex = 11;
+        var e = Assert.Throws<NullReferenceException>(() => EventManager.Instance.StartGame());
+        Assert.Contains("GameManager.Initialization", e.StackTrace);
+    }
+
+    [Fact]
+    public void PaidPurchaseMakesThePlayerPremiumAndReportsTheReceipt()
+    {
+        Click("PromoClose");
+        Click("NoAds");
+        Engine.Find("Buy").GetComponent<IAPButton>().PayForTest();
+        Assert.True(AdController.Instance.isPremiumUser);
+        Assert.Equal(1, PlayerPrefs.GetInt("NoAdsPurchased"));
+        Assert.True(Printed("[MoPub] banner destroyed") && Printed("[Facebook] purchase 1.99 USD"));
+        Assert.False(Active("RemoveAdsPopup"));
+        string transaction = Engine.Printed.Single(l => l.StartsWith("[Tenjin] transaction"));
+        Assert.Contains("com.belvotec.twistyarrow.removegameads USD 1 1.99  {\"productId\":\"com.belvotec.twistyarrow.removegameads\",\"purchaseState\":0} ", transaction);
+        Assert.True(Active("NoAds"));
+        Wait(2.1f);
+        Assert.False(Active("NoAds"));
+    }
+
+    static PoolManager.PoolingObjDetail Pool(string key, bool canGrow) => new PoolManager.PoolingObjDetail
+    {
+        key = key, poolingObjWithSameKey = new List<GameObject> { new GameObject("Thing") }, poolSize = 1, canGrow = canGrow
+    };
+
+    [Fact]
+    public void PoolRejectsRepeatedAndUnknownKeysAndGrowsOnlyWhenAllowed()
+    {
+        PoolManager pool = PoolManager.Instance;
+        Assert.Throws<Exception>(() => pool.PoolThisObject(Pool("Dot", true)));
+        Assert.Throws<Exception>(() => pool.GetPooledObj("Nothing"));
+        pool.PoolThisObject(Pool("Fixed", false));
+        pool.GetPooledObj("Fixed").SetActive(true);
+        Assert.Null(pool.GetPooledObj("Fixed"));
+        pool.PoolThisObject(Pool("Growing", true));
+        pool.GetPooledObj("Growing").SetActive(true);
+        Assert.NotNull(pool.GetPooledObj("Growing"));
+    }
+
+    [Fact]
+    public void UIManagerRejectsAnUnknownPanel()
+    {
+        Assert.Throws<Exception>(() => UIManager.Instance.ActivePanelForThisKeyWithoutFadding("Shop"));
+        Assert.Throws<Exception>(() => UIManager.Instance.ActivePanelForThisKeyWithFadding("Shop"));
+    }
+}
