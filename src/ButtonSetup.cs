@@ -13,6 +13,7 @@ public class ButtonSetup : MonoBehaviour {
         SoundManager.Instance.PlayAudioSourceWithName("Button");
         LevelManager.currentLevelIndex = int.Parse(gameObject.name.Substring(15, gameObject.name.Length - 15).Trim());
         UIManager.Instance.InactiveAllWithFaddingEffect();
+        PoolManager.Instance.InactivePool();
         GameManager.Instance.currentState = GameManager.GameState.GamePlay;
         Camera.main.GetComponent<CameraSetting>().OnSecondaryCamera();
         EventManager.Instance.StartGame();

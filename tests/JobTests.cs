@@ -53,7 +53,11 @@ public class JobTests : GameTest
     [Fact]
     public void WheelStartsUnlockedLevelsTakesNoClickOnLockedOnesAndTurns()
     {
-        OpenGrid();
+        StartLevel(1);
+        LoseLevel();
+        Click("FailChangeLevel");
+        Wait(1);
+        Assert.True(Active("Level-Panel"));
         Assert.False(Engine.Click("Level - Button 3"));
         Transform wheel = Engine.Find("WheelButtons").transform;
         float angle = wheel.eulerAngles.z;
@@ -64,6 +68,7 @@ public class JobTests : GameTest
         Wait(1);
         Assert.Equal("LEVEL 1", LevelText);
         Assert.True(Playing);
+        Assert.Equal(9, GameObject.FindGameObjectsWithTag("Arrow").Length);
     }
 
     [Fact]
