@@ -94,6 +94,14 @@ public abstract class GameTest : IDisposable
         Wait(1.5f);
     }
 
+    /// <summary>Level 1 with three arrows left in the stack, then a tap too soon: the continue offer's case.</summary>
+    protected static void ReachContinue()
+    {
+        StartLevel(1);
+        for (int i = 0; i < 3; i++) ShootSafely();
+        Shoot();
+    }
+
     /// <summary>Loses the current level: one good shot, then a tap too soon after it.</summary>
     protected static void LoseLevel()
     {

@@ -132,9 +132,7 @@ public class JobTests : GameTest
     [Fact]
     public void ContinueWithVideoPutsTheArrowBackAndPlayGoesOn()
     {
-        StartLevel(1);
-        for (int i = 0; i < 3; i++) ShootSafely();
-        Shoot();
+        ReachContinue();
         Assert.True(Active("ContinueCanvas"));
         Assert.True(Printed("ads:omc:displayed"));
         Wait(1);
@@ -153,9 +151,7 @@ public class JobTests : GameTest
     [InlineData("SkipContinue", 1)]
     public void ContinueLeftAloneOrSkippedEndsInFail(string clicked, float seconds)
     {
-        StartLevel(1);
-        for (int i = 0; i < 3; i++) ShootSafely();
-        Shoot();
+        ReachContinue();
         Wait(1);
         if (clicked != null) Click(clicked);
         Wait(seconds);

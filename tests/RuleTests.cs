@@ -39,24 +39,9 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void FirstRoundOfASessionRequestsAnInterstitialThatNoFillReportsNotDisplayed()
-    {
-        StartLevel(1);
-        MoPubAndroid.NoFill = true;
-        AdController.Instance.GetType().GetField("_isInterstitialAvailable", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-            .SetValue(AdController.Instance, false);
-        LoseLevel();
-        Assert.True(Printed("ads:game_end:not_displayed"));
-        Assert.False(Printed("interstitial shown"));
-        Assert.True(Active("Fail"));
-    }
-
-    [Fact]
     public void ContinueIsOfferedOnceALevel()
     {
-        StartLevel(1);
-        for (int i = 0; i < 3; i++) ShootSafely();
-        Shoot();
+        ReachContinue();
         Wait(1);
         Click("Watch");
         Engine.Printed.Clear();
@@ -67,24 +52,20 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void WithoutRewardedVideoNoContinueIsOfferedAndTheRoundFails()
+    public void WithNothingLoadedNoContinueNorInterstitialShowsAndTheRoundFails()
     {
         Launch(setup: () => MoPubAndroid.NoFill = true);
-        StartLevel(1);
-        for (int i = 0; i < 3; i++) ShootSafely();
-        Shoot();
+        ReachContinue();
         Wait(1.5f);
-        Assert.True(Printed("ads:omc:not_displayed"));
-        Assert.False(Active("ContinueCanvas"));
+        Assert.True(Printed("ads:omc:not_displayed") && Printed("ads:game_end:not_displayed"));
+        Assert.False(Active("ContinueCanvas") || Printed("interstitial shown"));
         Assert.True(Active("Fail"));
     }
 
     [Fact]
     public void RewardedVideoThatFailsToPlayEndsTheRound()
     {
-        StartLevel(1);
-        for (int i = 0; i < 3; i++) ShootSafely();
-        Shoot();
+        ReachContinue();
         Wait(1);
         MoPubAndroid.RewardedFailsToPlay = true;
         Click("Watch");
