@@ -187,6 +187,18 @@ public class RuleTests : GameTest
         Assert.NotNull(pool.GetPooledObj("Growing"));
     }
 
+    [Theory]
+    [InlineData(RuntimePlatform.IPhonePlayer, 1125, true)]
+    [InlineData(RuntimePlatform.LinuxPlayer, 1125, false)]
+    [InlineData(RuntimePlatform.IPhonePlayer, 1080, false)]
+    public void OnlyAn1125WideIPhoneGetsTheNotchLayout(RuntimePlatform platform, int width, bool notch)
+    {
+        Launch(setup: () => { Application.platform = platform; Screen.width = width; });
+        Assert.Equal(notch ? 6.2f : 5f, Camera.main.orthographicSize);
+        Assert.Equal(notch ? new Vector2(73, -150) : new Vector2(0, 0), Engine.Find("Info").GetComponent<RectTransform>().anchoredPosition);
+        Assert.Equal(notch ? 150f : 0f, Engine.Find("Grid").GetComponent<UnityEngine.UI.GridLayoutGroup>().cellSize.x);
+    }
+
     [Fact]
     public void UIManagerRejectsAnUnknownPanel()
     {
