@@ -10,7 +10,7 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
     public enum Ease { OutQuad, OutBack, InBack }
-    public enum RotateMode { Fast, FastBeyond360 }
+    public enum RotateMode { FastBeyond360 }
 
     public class Tweener
     {
@@ -41,7 +41,7 @@ namespace DG.Tweening
     {
         internal static List<Tweener> tweens = new List<Tweener>();
 
-        public static int Kill(object targetOrId) => tweens.RemoveAll(t => Equals(t.id, targetOrId) || ReferenceEquals(t.target, targetOrId));
+        public static int Kill(object id) => tweens.RemoveAll(t => Equals(t.id, id));
 
         internal static Tweener Add(Object target, float duration, Action<float> apply)
         {
@@ -90,11 +90,10 @@ namespace DG.Tweening
             return DOTween.Add(target, duration, k => target.localScale = new Vector3(DOTween.Lerp(from.x, endValue, k), DOTween.Lerp(from.y, endValue, k), DOTween.Lerp(from.z, endValue, k)));
         }
 
-        /// <summary>FastBeyond360 turns the whole way to endValue; Fast takes the short way round.</summary>
-        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        /// <summary>FastBeyond360: turns the whole way to endValue, past a full turn where it is more.</summary>
+        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode)
         {
             float from = target.eulerAngles.z, to = endValue.z;
-            if (mode == RotateMode.Fast) to = from + ((((to - from) % 360) + 540) % 360 - 180);
             return DOTween.Add(target, duration, k => target.eulerAngles = new Vector3(0, 0, DOTween.Lerp(from, to, k)));
         }
 
