@@ -29,6 +29,14 @@ public abstract class GameTest : IDisposable
         Engine.Frame();
     }
 
+    /// <summary>An empty prefs file, as on a first start with a file.</summary>
+    protected static string NewPrefsFile()
+    {
+        string file = System.IO.Path.GetTempFileName();
+        System.IO.File.WriteAllText(file, "{}");
+        return file;
+    }
+
     protected static void Wait(float seconds) => Engine.Run(seconds);
 
     protected static void Click(string name)

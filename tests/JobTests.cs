@@ -213,8 +213,7 @@ public class JobTests : GameTest
     [Fact]
     public void SettingsOpenAndCloseAndSoundStaysMutedAfterRelaunch()
     {
-        string file = Path.GetTempFileName();
-        File.WriteAllText(file, "{}");
+        string file = NewPrefsFile();
         Launch(file);
         Click("PromoClose");
         Click("Settings");
@@ -308,8 +307,7 @@ public class JobTests : GameTest
     [Fact]
     public void RelaunchKeepsUnlockedLevels()
     {
-        string file = Path.GetTempFileName();
-        File.WriteAllText(file, "{}");
+        string file = NewPrefsFile();
         Launch(file);
         StartLevel(1);
         ClearLevel();
