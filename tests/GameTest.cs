@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -83,7 +84,10 @@ public abstract class GameTest : IDisposable
 
     static float Turn(float from, float to) => (((to - from) % 360) + 540) % 360 - 180;
 
-    /// <summary>A well-timed tap: waits until no arrow can be near the bottom when the shot lands, whichever way the circle turns.</summary>
+    static readonly FieldInfo NextDirectionChange = typeof(DotRotator).GetField("timeForChangeDirection", BindingFlags.NonPublic | BindingFlags.Instance);
+
+    /// <summary>A well-timed tap: waits until no arrow will be near the bottom when the shot lands, seven frames on,
+    /// and no change of direction falls in that time.</summary>
     protected static void ShootSafely()
     {
         for (int frame = 0; frame < 600; frame++)
@@ -91,7 +95,8 @@ public abstract class GameTest : IDisposable
             float[] before = Angles();
             Engine.Frame();
             float[] now = Angles();
-            if (now.Select((a, i) => 9 * Turn(before[i], a)).Zip(now).All(p => Math.Abs(Turn(p.Second + p.First, -90)) > 13 && Math.Abs(Turn(p.Second - p.First, -90)) > 13)) break;
+            bool turnSoon = GameManager.Instance.isDirectionChange && (float)NextDirectionChange.GetValue(DotRotator.Instance) - Time.time < 0.2f;
+            if (!turnSoon && now.Select((a, i) => a + 7 * Turn(before[i], a)).All(a => Math.Abs(Turn(a, -90)) > 13)) break;
         }
         Shoot();
     }

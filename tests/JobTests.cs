@@ -37,7 +37,7 @@ public class JobTests : GameTest
     {
         OpenGrid();
         Assert.Equal("current", Sprite("Level- 1"));
-        Assert.All(Enumerable.Range(2, 9), n => Assert.Equal("locked", Sprite("Level- " + n)));
+        Assert.All(Enumerable.Range(2, 110), n => Assert.Equal("locked", Sprite("Level- " + n)));
         Click("Level- 3");
         Wait(1);
         Assert.False(Active("LevelText"));
@@ -51,24 +51,28 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void WheelStartsUnlockedLevelsTakesNoClickOnLockedOnesAndTurns()
+    public void WheelOpensTurnedToTheSavedLevelStartsUnlockedLevelsTakesNoClickOnLockedOnesAndTurns()
     {
+        OpenGrid();
+        Vector2 levelOneAtFirstRun = Engine.Find("Level - Button 1").transform.position;
+        Launch(setup: () => PlayerPrefs.SetString("LEVELS-CROSSED-NEW", EncryptionHandler64.Encrypt("5")));
         StartLevel(1);
         LoseLevel();
         Click("FailChangeLevel");
         Wait(1);
         Assert.True(Active("Level-Panel"));
-        Assert.False(Engine.Click("Level - Button 3"));
+        Assert.True(Vector2.Distance(levelOneAtFirstRun, Engine.Find("Level - Button 5").transform.position) < 0.01f);
+        Assert.False(Engine.Click("Level - Button 6"));
         Transform wheel = Engine.Find("WheelButtons").transform;
         float angle = wheel.eulerAngles.z;
         Engine.Swipe(300);
         Wait(0.5f);
         Assert.NotEqual(angle, wheel.eulerAngles.z);
-        Click("Level - Button 1");
+        Click("Level - Button 5");
         Wait(1);
-        Assert.Equal("LEVEL 1", LevelText);
+        Assert.Equal("LEVEL 5", LevelText);
         Assert.True(Playing);
-        Assert.Equal(9, GameObject.FindGameObjectsWithTag("Arrow").Length);
+        Assert.Equal(11, GameObject.FindGameObjectsWithTag("Arrow").Length);
     }
 
     [Fact]

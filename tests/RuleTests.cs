@@ -122,31 +122,33 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void ProgressPast111WrapsToOne()
-    {
-        LevelLockManager.instance.setNumberOfLevelsCrossed(111);
-        Assert.Equal(111, LevelLockManager.instance.getNumberOfLevelsCrossed());
-        LevelLockManager.instance.setNumberOfLevelsCrossed(112);
-        Assert.Equal(1, LevelLockManager.instance.getNumberOfLevelsCrossed());
-    }
-
-    [Fact]
-    public void NextOnTheLastLevelStaysOnIt()
+    public void ClearingLevel111WrapsProgressNextStaysOnItAndTheLevelSelectStillWorks()
     {
         PlayerPrefs.SetInt("Rated", 1);
-        LevelLockManager.instance.setNumberOfLevelsCrossed(10);
-        StartLevel(10);
+        LevelLockManager.instance.setNumberOfLevelsCrossed(111);
+        StartLevel(111);
         ClearLevel();
+        Assert.True(Active("Success"));
+        Assert.Equal(1, LevelLockManager.instance.getNumberOfLevelsCrossed());
         Click("Next");
         Wait(1);
-        Assert.Equal(10, LevelManager.currentLevelIndex);
-        Assert.Equal("LEVEL 10", LevelText);
+        Assert.Equal("LEVEL 111", LevelText);
+        LoseLevel();
+        Engine.Printed.Clear();
+        Click("FailChangeLevel");
+        Wait(1);
+        Assert.False(Printed("Exception"));
+        Assert.Equal("current", Sprite("Level- 1"));
+        Transform wheel = Engine.Find("WheelButtons").transform;
+        float angle = wheel.eulerAngles.z;
+        Engine.Swipe(300);
+        Assert.NotEqual(angle, wheel.eulerAngles.z);
     }
 
     [Fact]
     public void LevelWithNoDataThrowsInGameManager()
     {
-        LevelManager.currentLevelIndex = 11;
+        LevelManager.currentLevelIndex = 112;
         var e = Assert.Throws<NullReferenceException>(() => EventManager.Instance.StartGame());
         Assert.Contains("GameManager.Initialization", e.StackTrace);
     }
@@ -191,12 +193,13 @@ public class RuleTests : GameTest
     [InlineData(RuntimePlatform.IPhonePlayer, 1125, true)]
     [InlineData(RuntimePlatform.LinuxPlayer, 1125, false)]
     [InlineData(RuntimePlatform.IPhonePlayer, 1080, false)]
-    public void OnlyAn1125WideIPhoneGetsTheNotchLayout(RuntimePlatform platform, int width, bool notch)
+    public void OnlyAn1125WideIPhoneGetsTheNotchLayoutAndItsLongerGridRow(RuntimePlatform platform, int width, bool notch)
     {
-        Launch(setup: () => { Application.platform = platform; Screen.width = width; });
+        Launch(setup: () => { Application.platform = platform; Screen.width = width; PlayerPrefs.SetString("LEVELS-CROSSED-NEW", EncryptionHandler64.Encrypt("26")); });
         Assert.Equal(notch ? 6.2f : 5f, Camera.main.orthographicSize);
         Assert.Equal(notch ? new Vector2(73, -150) : new Vector2(0, 0), Engine.Find("Info").GetComponent<RectTransform>().anchoredPosition);
         Assert.Equal(notch ? 150f : 0f, Engine.Find("Grid").GetComponent<UnityEngine.UI.GridLayoutGroup>().cellSize.x);
+        Assert.Equal(notch ? 0f : 26 / 4f * 180, Engine.Find("Grid").GetComponent<RectTransform>().anchoredPosition.y);
     }
 
     [Fact]
