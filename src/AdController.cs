@@ -344,6 +344,8 @@ public class AdController : Singleton<AdController>
 
     private void OnInterstitialExpiredEvent(string adUnitId)
     {
+        _isInterstitialAvailable = false;
+        LoadInterstitials();
     }
 
     private void OnRewardedVideoLoadedEvent(string adUnitId)
@@ -363,6 +365,8 @@ public class AdController : Singleton<AdController>
 
     private void OnRewardedVideoExpiredEvent(string adUnitId)
     {
+        _isRewardedVideoAvailable = false;
+        LoadRewardedVideo();
     }
 
     private void OnRewardedVideoShownEvent(string adUnitId)
@@ -376,6 +380,8 @@ public class AdController : Singleton<AdController>
 
     private void OnRewardedVideoFailedToPlayEvent(string adUnitId, string error)
     {
+        _isRewardedVideoAvailable = false;
+        LoadRewardedVideo();
     }
 
     private void OnRewardedVideoReceivedRewardEvent(string adUnitId, string label, float amount)

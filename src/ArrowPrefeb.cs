@@ -225,12 +225,13 @@ public class ArrowPrefeb : MonoBehaviour
        
 
         // Counts failures toward a skip offer; after more than 2 with a rewarded video loaded the
-        // counter resets.
+        // offer is flagged and the counter resets.
         PlayerPrefs.SetInt("FailForSkip", PlayerPrefs.GetInt("FailForSkip") + 1);
 
         if (PlayerPrefs.GetInt("FailForSkip")>2 && AdNetworkManager.Instance.isRewardAvailableForSkipLevel())
         {
             PlayerPrefs.SetInt("FailForSkip", 0);
+            shouldPopUpSkipLevel = true;
         }
 
         

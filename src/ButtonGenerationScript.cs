@@ -35,6 +35,7 @@ public class ButtonGenerationScript : MonoBehaviour {
             {
                 Destroy(child.gameObject);
             }
+            myLevels.Clear();
 
             Initialization();
 

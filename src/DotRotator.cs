@@ -87,7 +87,11 @@ public class DotRotator : MonoBehaviour
 
     void OnRewardedVideoReceivedRewardEvent(string adUnitId, string label, float amount)
     {
-        OnRescueSuccess();
+        // Only the continue's video rescues; the skip-level video's reward is the skip itself.
+        if (continueTaken)
+        {
+            OnRescueSuccess();
+        }
     }
 
     void OnRewardedVideoClosedEvent(string adUnitId)
@@ -99,6 +103,9 @@ public class DotRotator : MonoBehaviour
         if(continueCanvas.gameObject.activeSelf)
         {
             transform.Rotate(0f, 0f, 0f);
+            // The change deadlines wait with the circle, so they do not fall behind game time.
+            timeForChangeDirection += Time.deltaTime;
+            timeForChangeSpeed += Time.deltaTime;
         }
         else if (playStart)
         {
@@ -165,7 +172,7 @@ public class DotRotator : MonoBehaviour
 
         foreach (var arr in AllArrows)
         {
-            if (!arr.transform.parent == transform)
+            if (arr.transform.parent != transform)
             {
 				allArrowsSet = false;
             }
@@ -249,6 +256,8 @@ public class DotRotator : MonoBehaviour
     public void GameOverRunFromButton()
     {
         skipped = true;
+        // The round ends here, so a later video's reward is no rescue.
+        continueTaken = false;
 
         continueCanvas.gameObject.GetComponent<ContinueCanvasControl>().DeActivateEverything();
         

@@ -11,14 +11,14 @@ public class LevelRelatedControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Counts the level as crossed, up to 111. It advances only below level 110, so the last level
-    /// does not move on.
+    /// Counts the level as crossed, up to 111, when it is the furthest level reached. It advances
+    /// only below level 110, so the last level does not move on.
     /// </summary>
     public void onYesPlease()
     {
         AdNetworkManager.Instance.showRewardForSkipLevel();
         skipLevelPopUp.gameObject.SetActive(false);
-        if (LevelLockManager.instance.getNumberOfLevelsCrossed() < 111)
+        if (LevelLockManager.instance.getNumberOfLevelsCrossed() < 111 && LevelLockManager.instance.getNumberOfLevelsCrossed() <= LevelManager.currentLevelIndex)
         {
             LevelLockManager.instance.setNumberOfLevelsCrossed(LevelLockManager.instance.getNumberOfLevelsCrossed() + 1);
         }

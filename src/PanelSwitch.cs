@@ -143,7 +143,7 @@ public class PanelSwitch : MonoBehaviour
             float value = -1;
 
             string versionString = UnityEngine.SystemInfo.operatingSystem.Replace("iOS", string.Empty);
-            float.TryParse(versionString.Trim(), out value);
+            float.TryParse(versionString.Trim(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value);
 
             Debug.Log("Version String : " + versionString + " OS Version : " + value);
 

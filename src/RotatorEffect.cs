@@ -147,7 +147,7 @@ public class RotatorEffect : MonoBehaviour
             // Unlike the other iOSVersion, this parses the whole string. It returns 0 if parsing
             // fails.
             string versionString = SystemInfo.operatingSystem.Replace("iOS", string.Empty);
-            float.TryParse(versionString.Trim(), out value);
+            float.TryParse(versionString.Trim(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value);
             Debug.Log("Version String : " + versionString + " OS Version : " + value);
             return value;
         }

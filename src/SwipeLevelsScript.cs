@@ -61,10 +61,11 @@ public class SwipeLevelsScript : MonoBehaviour
                     directionChosen = false;
                     startTime = Time.time;
                     break;
-                // A pause resets the start point, so a fling is measured from where the finger
-                // last rested.
+                // A pause resets the start point and time, so a fling is measured from where the
+                // finger last rested.
                 case TouchPhase.Stationary:
                     startPos = touch.position;
+                    startTime = Time.time;
                     break;
                 case TouchPhase.Moved:
                     // A 50-pixel vertical drag turns the wheel 0.5 degrees.

@@ -51,10 +51,10 @@ public class TenjinController : MonoBehaviour
 
     private void OnApplicationPause(bool pauseStatus)
     {
-        if (!pauseStatus)
+        if (!pauseStatus && isSDKInitialized)
         {
-            // Reconnects on every resume, even if consent has not yet been answered and InitSDK
-            // never ran.
+            // Reconnects on every resume once InitSDK has run, so no session is sent before the
+            // consent answer.
             Tenjin.getInstance(APIKEY_GOOGLE).Connect();
         }
     }

@@ -1,6 +1,7 @@
 // Stand-in for the MoPub ad network SDK (MoPubManager, MoPubAndroid, MoPubBase): a network that fills at once and prints each call.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class MoPubBase
@@ -38,7 +39,8 @@ public static class MoPubAndroid
 {
     /// <summary>Switches that only a test sets: loads fail with no fill; a rewarded video fails to play.</summary>
     public static bool NoFill, RewardedFailsToPlay;
-    static readonly HashSet<string> loaded = new HashSet<string>();
+    /// <summary>Loaded ad units and their kind, "interstitial" or "rewarded".</summary>
+    static readonly Dictionary<string, string> loaded = new Dictionary<string, string>();
 
     static void Say(string line) => Debug.Log("[MoPub] " + line);
 
@@ -78,8 +80,19 @@ public static class MoPubAndroid
     {
         Say(kind + " request " + adUnitId + (NoFill ? ": no fill" : ""));
         if (NoFill) { onFailed?.Invoke(adUnitId, "no fill"); return; }
-        loaded.Add(adUnitId);
+        loaded[adUnitId] = kind;
         onLoaded?.Invoke(adUnitId);
+    }
+
+    /// <summary>Only a test calls this: every loaded ad expires, as the network's ads do when left unshown.</summary>
+    public static void ExpireAll()
+    {
+        foreach (var (adUnitId, kind) in loaded.ToList())
+        {
+            loaded.Remove(adUnitId);
+            Say(kind + " expired " + adUnitId);
+            (kind == "interstitial" ? MoPubManager.OnInterstitialExpiredEvent : MoPubManager.OnRewardedVideoExpiredEvent)?.Invoke(adUnitId);
+        }
     }
 
     public static void RequestInterstitialAd(string adUnitId, string keywords, string userDataKeywords) =>
@@ -97,7 +110,7 @@ public static class MoPubAndroid
         double latitude, double longitude, string customerId) =>
         Load(adUnitId, "rewarded", MoPubManager.OnRewardedVideoLoadedEvent, MoPubManager.OnRewardedVideoFailedEvent);
 
-    public static bool HasRewardedVideo(string adUnitId) => loaded.Contains(adUnitId);
+    public static bool HasRewardedVideo(string adUnitId) => loaded.ContainsKey(adUnitId);
 
     public static void ShowRewardedVideo(string adUnitId, string customData)
     {

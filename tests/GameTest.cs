@@ -15,8 +15,9 @@ public abstract class GameTest : IDisposable
     public void Dispose() => Engine.Unload();
 
     /// <summary>A fresh start of the program: the game's statics as a new process has them; prefs from the file
-    /// when one is named; setup runs before the scene loads (saved prefs, the ad network's test switches).</summary>
-    protected static void Launch(string prefsFile = null, Action setup = null)
+    /// when one is named; setup runs before the scene loads (saved prefs, the ad network's test switches),
+    /// beforeStart after Awake and OnEnable, before the first frame's Start.</summary>
+    protected static void Launch(string prefsFile = null, Action setup = null, Action beforeStart = null)
     {
         Engine.Unload();
         PlayerPrefs.UseFile(prefsFile);
@@ -27,6 +28,7 @@ public abstract class GameTest : IDisposable
         DotStack.moveArrow = false;
         Scene.Build();
         Engine.Load();
+        beforeStart?.Invoke();
         Engine.Frame();
     }
 

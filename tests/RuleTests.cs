@@ -68,10 +68,42 @@ public class RuleTests : GameTest
         ReachContinue();
         Wait(1);
         MoPubAndroid.RewardedFailsToPlay = true;
+        Engine.Printed.Clear();
         Click("Watch");
         Wait(1);
         Assert.True(Printed("failed to play"));
+        Assert.True(Printed("[MoPub] rewarded request"));
         Assert.True(Active("Fail"));
+        Assert.False(Playing);
+    }
+
+    [Fact]
+    public void ExpiredAdsAreLoadedAgainSoTheResumeAdAndTheContinueVideoStillShow()
+    {
+        Wait(2);
+        MoPubAndroid.ExpireAll();
+        AdController.Instance.appResumeAdTime = 0;
+        Engine.Pause(true);
+        Engine.Pause(false);
+        Assert.True(Printed("[MoPub] interstitial shown"));
+        ReachContinue();
+        Wait(1);
+        Click("Watch");
+        Assert.True(Printed("[MoPub] rewarded video shown"));
+        Assert.True(Playing);
+    }
+
+    [Fact]
+    public void SkipLevelVideoOnTheLastLevelPutsNoArrowBack()
+    {
+        LevelLockManager.instance.setNumberOfLevelsCrossed(111);
+        StartLevel(111);
+        LoseLevel();
+        string left = ArrowsLeft;
+        Click("Skip");
+        Click("YesPlease");
+        Assert.True(Printed("[MoPub] rewarded video shown"));
+        Assert.Equal(left, ArrowsLeft);
         Assert.False(Playing);
     }
 
@@ -101,6 +133,14 @@ public class RuleTests : GameTest
         Assert.True(Printed("GDPR consent refused"));
         Assert.True(Printed("[MoPub] consent revoked") && Printed("[GameAnalytics] end session") && Printed("[Tenjin] opt out"));
         Assert.False(Printed("[GameAnalytics] initialize") || Printed("[Fabric] initialize"));
+    }
+
+    [Fact]
+    public void ResumeBeforeTheConsentAnswerSendsNoAttributionSession()
+    {
+        Launch(beforeStart: () => { Engine.Pause(true); Engine.Pause(false); });
+        Assert.True(Printed("[Tenjin] opt in"));
+        Assert.Equal(1, Count("[Tenjin] connect"));
     }
 
     [Fact]
