@@ -27,7 +27,7 @@ public class ButtonCreateAndControl : MonoBehaviour {
 			Button go_button = Instantiate (ButtonLevel);
 			go_button.transform.SetParent (this.gameObject.transform, false);
 
-			go_button.name = "Level- " + ((int)(i+1)).ToString();
+			go_button.name = "Level- " + (i + 1).ToString();
 		}
 	}
 

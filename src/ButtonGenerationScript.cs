@@ -81,7 +81,7 @@ public class ButtonGenerationScript : MonoBehaviour {
         float angleToRotateByForText = 0.0f;
         for (int i = 0; i < totalLevels; ++i)             
         {
-            GameObject levelToAdd = Instantiate(levelButton) as GameObject;
+            GameObject levelToAdd = Instantiate(levelButton);
             
             levelToAdd.name = "Level - Button " + (totalLevels  - i);
             myLevels.Add(levelToAdd);
