@@ -174,12 +174,6 @@ public class ArrowPrefeb : MonoBehaviour
         yield return null;
         DotStack.moveArrow = false;
 
-        Vector3 position = this.transform.position;
-        this.transform.position = position;
-
-        Vector3 otherPosition = otherTransform.position;
-        otherTransform.position = otherPosition;
-
         Transform otherChildTransform = otherTransform.GetChild(0);
         Vector3 storedScale = otherChildTransform.localScale;
         childTransform.localScale = storedScale; 

@@ -69,28 +69,28 @@ public class ButtonCreateAndControl : MonoBehaviour {
             if (i < LevelLockManager.instance.getNumberOfLevelsCrossed())
             {
                 transform.GetChild(i).GetComponent<Image>().sprite = normalButtonImage;
-                transform.transform.GetChild(i).transform.GetChild(0).GetComponent<Text>().text = (i).ToString();
-                transform.transform.GetChild(i).transform.GetChild(0).transform.gameObject.SetActive(true);
-                transform.transform.GetChild(i).transform.GetChild(0).GetComponent<Text>().color = Color.white;
+                transform.GetChild(i).GetChild(0).GetComponent<Text>().text = i.ToString();
+                transform.GetChild(i).GetChild(0).gameObject.SetActive(true);
+                transform.GetChild(i).GetChild(0).GetComponent<Text>().color = Color.white;
             }
             else if (i == LevelLockManager.instance.getNumberOfLevelsCrossed())
             {
                 transform.GetChild(i).GetComponent<Image>().sprite = CurrentLevelImage;
-                transform.transform.GetChild(i).transform.GetChild(0).GetComponent<Text>().text = (i).ToString();
-                transform.transform.GetChild(i).transform.GetChild(0).transform.gameObject.SetActive(true);
-                transform.transform.GetChild(i).transform.GetChild(0).GetComponent<Text>().color = currentLevelTextColor;
+                transform.GetChild(i).GetChild(0).GetComponent<Text>().text = i.ToString();
+                transform.GetChild(i).GetChild(0).gameObject.SetActive(true);
+                transform.GetChild(i).GetChild(0).GetComponent<Text>().color = currentLevelTextColor;
             }
             else
             {
                 transform.GetChild(i).GetComponent<Image>().sprite = lockLevelImage;
-                transform.transform.GetChild(i).transform.GetChild(0).gameObject.SetActive(false);
+                transform.GetChild(i).GetChild(0).gameObject.SetActive(false);
             }
             
             if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.OSXEditor)
             {
                 if (Screen.width == 1125)
                 {
-                    transform.transform.GetChild(i).transform.GetChild(0).transform.localScale = new Vector3(0.9f, 0.9f, 0.9f);
+                    transform.GetChild(i).GetChild(0).localScale = new Vector3(0.9f, 0.9f, 0.9f);
                 }
             }
 

@@ -471,8 +471,7 @@ public class DotRotator : MonoBehaviour
         for (int i = 0; i < initialDot; i++)
         {
             GameObject GO = PoolManager.Instance.GetPooledObj("Dot");
-            Vector3 pos;
-            pos = new Vector3();
+            Vector3 pos = new Vector3();
             pos.x = Mathf.Cos(i * Angle * Mathf.Deg2Rad) * radialDistance;
             pos.y = Mathf.Sin(i * Angle * Mathf.Deg2Rad) * radialDistance + transform.position.y;
             pos.z = 0;
