@@ -37,15 +37,15 @@ public class ButtonControl : MonoBehaviour
                 Destroy(dummy);
             }
             // Re-shows the arrow graphics hidden by earlier hits on both the ring and the stack.
-            foreach (GameObject Dorato in DotRotator.Instance.listRotatingDot)
+            foreach (GameObject rotatingDot in DotRotator.Instance.listRotatingDot)
             {
 
-                Dorato.gameObject.transform.GetChild(0).gameObject.SetActive(true);
+                rotatingDot.gameObject.transform.GetChild(0).gameObject.SetActive(true);
             }
-            foreach (GameObject Dostak in DotStack.Instance.listDotStack)
+            foreach (GameObject stackDot in DotStack.Instance.listDotStack)
             {
 
-                Dostak.gameObject.transform.GetChild(0).gameObject.SetActive(true);
+                stackDot.gameObject.transform.GetChild(0).gameObject.SetActive(true);
             }
             // The level index is set before the pool reset and StartGame so they build the chosen
             // level.

@@ -42,28 +42,28 @@ public class ButtonGenerationScript : MonoBehaviour {
             for (int i = 0; i < totalLevels; i++)
             {
 
-                string tt = myLevels[i].name;
+                string buttonName = myLevels[i].name;
 
 
-                string subS = tt.Substring(15, tt.Length - 15);
-                subS = subS.Trim();
-                int levelID = int.Parse(subS);
+                string levelNumber = buttonName.Substring(15, buttonName.Length - 15);
+                levelNumber = levelNumber.Trim();
+                int levelID = int.Parse(levelNumber);
                 // update only the locks
 
-                ButtonSetup toupdate  = myLevels[i].GetComponent<ButtonSetup>();
+                ButtonSetup buttonSetup = myLevels[i].GetComponent<ButtonSetup>();
                 if (levelID <=  LevelLockManager.instance.getNumberOfLevelsCrossed())
                 {
-                    toupdate.myText.SetActive(true);
-                    toupdate.myButton.enabled = true;
-                    toupdate.myLock.SetActive(false);
+                    buttonSetup.myText.SetActive(true);
+                    buttonSetup.myButton.enabled = true;
+                    buttonSetup.myLock.SetActive(false);
                     
                 }
 
                 else
                 {
-                    toupdate.myButton.enabled = false;
-                    toupdate.myText.SetActive(false);
-                    toupdate.myLock.SetActive(true);
+                    buttonSetup.myButton.enabled = false;
+                    buttonSetup.myText.SetActive(false);
+                    buttonSetup.myLock.SetActive(true);
                 }
 
             }

@@ -74,10 +74,10 @@ public class PoolManager : MonoBehaviour
 
             for (int k = 0; k < poolingObjDetail.poolSize; k++)
             {
-                var objJ = Instantiate(poolingObjDetail.poolingObjWithSameKey[i]);
-                objJ.SetActive(false);
-                objJ.transform.SetParent(transform);
-                pool.pool[i].Add(objJ);
+                var pooled = Instantiate(poolingObjDetail.poolingObjWithSameKey[i]);
+                pooled.SetActive(false);
+                pooled.transform.SetParent(transform);
+                pool.pool[i].Add(pooled);
             }
 
         }
@@ -106,13 +106,13 @@ public class PoolManager : MonoBehaviour
 
         for (int i = 0; i < pooledObj[key].pool[index].Count; i++)
         {
-            var objI = pooledObj[key].pool[index][i];
+            var pooled = pooledObj[key].pool[index][i];
 
-            if (objI.activeInHierarchy == false)
+            if (pooled.activeInHierarchy == false)
             {
                 pooledObj[key].pool[index].RemoveAt(i);
-                pooledObj[key].pool[index].Add(objI);
-                return objI;
+                pooledObj[key].pool[index].Add(pooled);
+                return pooled;
             }
 
         }
